@@ -1,0 +1,8 @@
+/*
+ * Subclass of Block that adds no members of its own.
+ */
+using UnityEngine;
+
+public class BlockDirection : Block
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LevelSelectItemPanelCompleted : MonoBehaviour {
+
+
+    void OnEnable()
+    {
+    }
+
+}

@@ -1,0 +1,7 @@
+/*
+ * Mirror subclass adding no members; behaviour comes entirely from Mirror.
+ */
+using UnityEngine;
+
+public class MirrorB : Mirror {
+}
