@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class AdvancedPanel : MonoBehaviour
+public class AdvancedPanel : MonoBehaviour, IPointerUpHandler
 {
 
     public Button restorePurchasesButton;

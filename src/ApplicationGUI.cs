@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class ApplicationGUI : BaseClass
+public class ApplicationGUI : BaseClass, IPointerDownHandler, IPointerUpHandler
 {
     public Button buttonMinimize;
 

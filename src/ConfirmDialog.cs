@@ -6,7 +6,7 @@ using SmartLocalization;
 
 public delegate void OnConfirmHandler();
 
-public class ConfirmDialog : BaseClass {
+public class ConfirmDialog : BaseClass, IPointerDownHandler, IPointerUpHandler {
 
 
 

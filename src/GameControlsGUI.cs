@@ -14,7 +14,7 @@ using UnityEngine.EventSystems;
 /// Game controls GUI.
 /// </summary>
 /// 
-public class GameControlsGUI : BaseClass {
+public class GameControlsGUI : BaseClass, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler {
 
 	private static GameControlsGUI _instance;
 	public Canvas canvas;
@@ -142,7 +142,7 @@ public class GameControlsGUI : BaseClass {
 				stageController.CameraPanEnable();
 				break;
 			case "ButtonCameraView" :
-				stageController.cameraController.ViewToggle();
+				stageController.cameraController.Toggle();
 				break;
 			case "ButtonHint":
 				Sounds.Instance.Play(Sounds.Instance.SFXButtonGUI, false);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class LevelCleared : BaseClass {
+public class LevelCleared : BaseClass, IPointerDownHandler, IPointerUpHandler {
     public Text levelClearedTextfield;
     public Text resultTextField;
     public GameObject textBG;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 
-public class LevelSelectPanel : MMPanel {
+public class LevelSelectPanel : MMPanel, IPointerDownHandler, IPointerUpHandler {
 	public LevelSelectItem levelSelectItemPrefab;
 	public ScrollableList scrollableList;
     private int stage;

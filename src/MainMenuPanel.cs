@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using SmartLocalization;
 
-public class MainMenuPanel : MMPanel {
+public class MainMenuPanel : MMPanel, IPointerDownHandler, IPointerUpHandler {
 
     public GameObject newButton;
     public GameObject continueButton;

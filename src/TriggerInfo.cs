@@ -13,6 +13,7 @@ public class TriggerInfo
 	{
 		Enter = 0,
 		Exit = 1,
+		DEATH = 2,
 	}
 
 	public Type type;

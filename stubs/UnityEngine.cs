@@ -1178,7 +1178,11 @@ namespace UnityEngine
             Calls.Add(className + "." + field);
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(field) : default;
         }
-        public T Call<T>(string method, params object[] args) { Calls.Add(className + "." + method + "(" + string.Join(", ", args) + ")"); return default; }
+        public T Call<T>(string method, params object[] args)
+        {
+            Calls.Add(className + "." + method + "(" + string.Join(", ", args) + ")");
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(method) : default;
+        }
         public void Call(string method, params object[] args) { Calls.Add(className + "." + method + "(" + string.Join(", ", args) + ")"); }
     }
 

@@ -1,0 +1,4 @@
+/*
+ * Raised by GameManager after every GameState change.
+ */
+public delegate void OnStateChangeHandler();

@@ -1,0 +1,4 @@
+/*
+ * TriggerType names the kinds of trigger event that TriggerInfo carries.
+ */
+global using TriggerType = TriggerInfo.Type;
