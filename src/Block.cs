@@ -1,5 +1,5 @@
 /*
- * A block in a level. Its collider stops the laser; it adds no behaviour of its own.
+ * Base of the level blocks; it adds no behaviour of its own.
  */
 using UnityEngine;
 

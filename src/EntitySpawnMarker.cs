@@ -1,7 +1,7 @@
 /*
  * Highlight marker placed on the touched floor tile. Collapse shrinks both guide lines to scale 1
- * in 0.4 seconds, then hides them and starts a looping pulse on the idle object. Show only sets
- * the flag, and Hide deactivates the whole object.
+ * in 0.4 seconds, then hides them and starts a looping pulse on the idle object. Show activates
+ * the object and sets the flag, and Hide deactivates the whole object.
  */
 using UnityEngine;
 
@@ -23,6 +23,7 @@ public class EntitySpawnMarker : MonoBehaviour {
 
     public void Show()
     {
+        gameObject.SetActive(true);
         isShowing = true;
     }
 
