@@ -88,7 +88,7 @@ public static class Program
 	{
 		var active = Engine.SceneObjects.Where(o => o.activeInHierarchy).ToList();
 		var found = active.FirstOrDefault(o => o.name == name)
-			?? active.FirstOrDefault(o => o.GetComponent<Text>() is Text t && t.text == name && o.transform.parent != null)?.transform.parent.gameObject;
+			?? active.FirstOrDefault(o => o.GetComponent<Text>() is Text t && t.text.Contains(name) && o.transform.parent != null)?.transform.parent.gameObject;
 		if (found == null) Engine.Output("No active object '" + name + "'.");
 		return found;
 	}

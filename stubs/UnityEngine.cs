@@ -552,7 +552,7 @@ namespace UnityEngine
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            if (p == this) return;
+            if (ReferenceEquals(p, this)) return;
             var pos = position; var rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
             parent_?.children.Remove(this);
