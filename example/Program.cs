@@ -61,7 +61,7 @@ public static class Program
 		var rest = string.Join(" ", words.Skip(1));
 		switch (words[0])
 		{
-			case "press": Pointer(rest, EventSystem.Press); break;
+			case "press": Pointer(rest, go => EventSystem.Down(go) && (EventSystem.Up(go) || true)); break;
 			case "down": Pointer(rest, EventSystem.Down); break;
 			case "up": Pointer(rest, EventSystem.Up); break;
 			case "exit": Pointer(rest, EventSystem.Exit); break;
@@ -72,8 +72,8 @@ public static class Program
 			case "drag":
 				if (words.Length == 3 && Find(words[1]) is GameObject from && Find(words[2]) is GameObject to) Drag(ScreenPoint(from), ScreenPoint(to));
 				break;
-			case "drag2": Fingers(new Vector2(float.Parse(words[1]), float.Parse(words[2])), Vector2.zero); break;
-			case "pinch": Fingers(new Vector2(float.Parse(words[1]) / 2, 0), new Vector2(-float.Parse(words[1]) / 2, 0)); break;
+			case "drag2": var by = new Vector2(float.Parse(words[1]), float.Parse(words[2])); Fingers(by, by); break;
+			case "pinch": Fingers(new Vector2(-float.Parse(words[1]) / 2, 0), new Vector2(float.Parse(words[1]) / 2, 0)); break;
 			case "key": Input.PressKey(rest); Engine.Step(); break;
 			case "wait": Engine.Run(float.Parse(rest)); return;
 			case "list": List(); return;
@@ -165,8 +165,10 @@ public static class Program
 		var line = new string(' ', depth * 2) + t.name;
 		if (t.GetComponent<Text>() is Text text && text.text != "") line += " \"" + text.text + "\"";
 		if (t.GetComponent<Selectable>() is Selectable s && !s.interactable) line += " (disabled)";
-		if (t.GetComponent<Collider>() != null || t.GetComponent<EntityInteractive>() != null)
-			line += " at (" + t.position.x.ToString("0.#") + ", " + t.position.z.ToString("0.#") + ") angle " + t.eulerAngles.y.ToString("0");
+		if (t.GetComponent<Collider>() != null || t.GetComponent<EntityInteractive>() != null || t.GetComponent<Camera>() != null)
+			line += " at (" + t.position.x.ToString("0.#") + ", " + t.position.y.ToString("0.#") + ", " + t.position.z.ToString("0.#") + ") angle " + t.eulerAngles.y.ToString("0");
+		if (t.GetComponent<Camera>() is Camera camera) line += " tilt " + t.eulerAngles.x.ToString("0") + " field of view " + camera.fieldOfView.ToString("0.#") + (camera.orthographic ? " orthographic" : "")
+			+ (t.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled ? " blur" : "") + (t.GetComponent<GlitchEffect>().enabled ? " glitch" : "");
 		Engine.Output(line);
 		foreach (Transform child in t) if (child.gameObject.activeSelf) List(child, depth + 1);
 	}

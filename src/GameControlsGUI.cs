@@ -90,6 +90,7 @@ public class GameControlsGUI : BaseClass, IPointerDownHandler, IPointerUpHandler
 		ButtonRotateLeft.GetComponent<Image>().enabled = true;
 		ButtonRotateRight.GetComponent<Image>().enabled = true;
 		ButtonFireA.GetComponent<Image>().enabled = true;
+		ShowButtonHint();
 	}
 	
 	public override void OnLevelCleared() {
