@@ -521,7 +521,8 @@ public static class Scenes
 		var go = Go("Trigger", level, x, 0, z);
 		var box = go.AddComponent<BoxCollider>();
 		box.isTrigger = true;
-		box.size = new Vector3(2, 2, 2);
+		// Above the floor tile, so that only what stands on the tile enters.
+		box.size = new Vector3(2, 0.8f, 2);
 		box.center = new Vector3(0, 0.5f, 0);
 		go.AddComponent<Trigger>().receivers.Add(Engine.SceneObjects.First(o => o.tag == "MainCamera"));
 	}

@@ -171,4 +171,25 @@ public class JobTests
 		game.Do("press ContinueButton", "press Stage0", "press One Way", "wait 5");
 		Assert.True(game.Shows("Hint_MirrorA_1(Clone)"));
 	}
+
+	[Fact]
+	public void AMirrorIsPlacedOnAOneWayBlockAndATriggerRelaysItsEntryAndExit()
+	{
+		var game = new Game(Game.SaveWith(",\"tutorial-02\",\"tutorial-03\",\"tutorial-04\",\"tutorial-05\""));
+		game.Do("press ContinueButton", "press Stage0", "press One Way", "wait 3", "touch Tile_4_0", "press ButtonMirrorTypeA");
+		Assert.Equal("BlockDirection", game.Find("Tile_4_0").tag);
+		Assert.True(game.Find("Tile_4_0").GetComponent<BlocksOneDirection>().material.GetTextureOffset("_DetailAlbedoMap").y > 0);
+		Assert.Equal(new Vector3(4, 0, 0), game.Find("MirrorA_1").transform.position);
+		var receiver = new GameObject("Receiver").AddComponent<TriggerReceiver>();
+		game.Find("Trigger").GetComponent<Trigger>().receivers.Add(receiver.gameObject);
+		game.Do("touch MirrorA_1", "drag MirrorA_1 Tile_4_2", "wait 1", "drag MirrorA_1 Tile_4_0", "wait 1");
+		Assert.Equal(new[] { TriggerInfo.Type.Enter, TriggerInfo.Type.Exit }, receiver.received.Select(i => i.type));
+		Assert.Equal(1, receiver.received[0].triggerCount);
+	}
+}
+
+public class TriggerReceiver : MonoBehaviour
+{
+	public readonly System.Collections.Generic.List<TriggerInfo> received = new System.Collections.Generic.List<TriggerInfo>();
+	void RecievedTrigger(TriggerInfo info) { received.Add(info); }
 }
