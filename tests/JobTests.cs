@@ -186,6 +186,54 @@ public class JobTests
 		Assert.Equal(new[] { TriggerInfo.Type.Enter, TriggerInfo.Type.Exit }, receiver.received.Select(i => i.type));
 		Assert.Equal(1, receiver.received[0].triggerCount);
 	}
+
+	[Fact]
+	public void AMalformedSaveIsReplacedByANewOne()
+	{
+		var game = new Game("{not json");
+		Assert.Contains("\"firstRun\"", game.Save);
+		Assert.True(game.Shows("NewButton"));
+	}
+
+	[Fact]
+	public void ClearingALevelContinuesToTheNextAndShowsItCompleted()
+	{
+		var game = new Game(Game.SaveWith(",\"reflections-01\""));
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3");
+		game.Do(Game.SolveCorner);
+		game.Do("press ButtonFireA", "wait 4", "press ContinueButton", "wait 3");
+		Assert.Equal(GameState.LEVEL, game.State);
+		Assert.Contains("\"lastPlayedLevelUid\":\"reflections-02\"", game.Save);
+		Assert.Contains("\"completedLevels\":[\"tutorial-01\",\"reflections-01\"]", game.Save);
+		game.Do("press ButtonPause", "press ExitLevelButton", "press YesButton", "wait 3", "press ContinueButton", "press Stage1");
+		var corner = Engine.SceneObjects.First(o => o.name == "LevelSelectItem(Clone)" && o.activeInHierarchy);
+		Assert.True(corner.transform.Find("PanelCompleted").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ABeamThatMissesTheDiamondDoesNotClearUntilTheMirrorTurns()
+	{
+		var game = new Game(Game.SaveWith(",\"reflections-01\""));
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "touch Tile_4_0", "press ButtonMirrorTypeA", "press ButtonFireA", "wait 0.5");
+		Assert.Equal(GameState.LEVEL, game.State);
+		Assert.Equal("0/1", game.Text("Diamonds"));
+		game.Do("press ButtonRotateRight", "press ButtonRotateRight", "wait 2");
+		Assert.Equal(GameState.LEVEL_CLEARED, game.State);
+	}
+
+	[Fact]
+	public void StoppingTheLaserDuringTheClearDelayCancelsTheClear()
+	{
+		var game = new Game(Game.SaveWith(",\"reflections-01\""));
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3");
+		game.Do(Game.SolveCorner);
+		game.Do("press ButtonFireA", "wait 0.1");
+		Assert.Equal(0.2f, Time.timeScale);
+		game.Do("press ButtonFireA", "wait 2");
+		Assert.Equal(GameState.LEVEL, game.State);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("0/1", game.Text("Diamonds"));
+	}
 }
 
 public class TriggerReceiver : MonoBehaviour
