@@ -25,16 +25,19 @@ public class JobTests
 	public void MainMenuSettingsCreditsExitAndBackKey()
 	{
 		var game = new Game(Game.SaveWith());
-		game.Do("press AdvancedButton", "press SoundFXButton", "press CameraViewButton");
+		game.Do("press AdvancedButton", "press SoundFXButton", "press CameraViewButton", "press LanguageButton");
 		Assert.Equal("OFF", game.Text("SoundFXButton"));
 		Assert.Contains("\"soundFX\":2", game.Save);
 		Assert.Contains("\"cameraView\":2", game.Save);
+		Assert.Contains("\"language\":\"de\"", game.Save);
 		game.Do("key escape", "press CreditsButton");
 		Assert.True(game.Shows("CreditsPanel"));
 		game.Do("press CreditsBackButton", "press ExitButton", "press NoButton");
 		Assert.False(game.Shows("DialogCanvas"));
 		Assert.False(Engine.QuitRequested);
-		game.Do("press ExitButton", "press YesButton");
+		game.Do("press ExitButton");
+		Assert.Equal("Wirklich beenden?", game.Find("Title").GetComponent<UnityEngine.UI.Text>().text);
+		game.Do("press YesButton");
 		Assert.True(Engine.QuitRequested);
 	}
 
@@ -168,7 +171,13 @@ public class JobTests
 	public void TheOtherTutorialsRevealTheirHints()
 	{
 		var game = new Game(Game.SaveWith(",\"tutorial-02\",\"tutorial-03\",\"tutorial-04\",\"tutorial-05\""));
-		game.Do("press ContinueButton", "press Stage0", "press One Way", "wait 5");
+		game.Do("press ContinueButton", "press Stage0", "press Stepping Stones", "wait 5");
+		Assert.True(game.Shows("Hint_MirrorA_1(Clone)"));
+		Assert.False(game.Shows("ButtonHint"));
+		Assert.True(game.Shows("PointerRightSingleTap"));
+		game.Do("touch Tile_4_0", "press ButtonMirrorTypeA", "wait 1");
+		Assert.False(game.Shows("PointerRightSingleTap"));
+		game.Do("press ButtonPause", "press ExitLevelButton", "press YesButton", "wait 3", "press ContinueButton", "press Stage0", "press One Way", "wait 5");
 		Assert.True(game.Shows("Hint_MirrorA_1(Clone)"));
 	}
 
