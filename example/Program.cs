@@ -61,7 +61,7 @@ public static class Program
 		var rest = string.Join(" ", words.Skip(1));
 		switch (words[0])
 		{
-			case "press": Pointer(rest, go => EventSystem.Down(go) && (EventSystem.Up(go) || true)); break;
+			case "press": Pointer(rest, EventSystem.Press); break;
 			case "down": Pointer(rest, EventSystem.Down); break;
 			case "up": Pointer(rest, EventSystem.Up); break;
 			case "exit": Pointer(rest, EventSystem.Exit); break;

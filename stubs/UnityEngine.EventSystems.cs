@@ -67,6 +67,12 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>A tap: pointer down, then up and click.</summary>
-        public static bool Press(GameObject go) => Down(go) && Up(go);
+        public static bool Press(GameObject go)
+        {
+            // The down may hide the object (a button that closes its own panel); it was still pressed.
+            if (!Down(go)) return false;
+            Up(go);
+            return true;
+        }
     }
 }
