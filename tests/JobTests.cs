@@ -36,7 +36,7 @@ public class JobTests
 		Assert.False(game.Shows("DialogCanvas"));
 		Assert.False(Engine.QuitRequested);
 		game.Do("press ExitButton");
-		Assert.Equal("Wirklich beenden?", game.Find("Title").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("Wirklich beenden?", game.Text("Title"));
 		game.Do("press YesButton");
 		Assert.True(Engine.QuitRequested);
 	}
@@ -76,7 +76,7 @@ public class JobTests
 		var game = new Game(Game.SaveWith());
 		game.Do("press ContinueButton", "press Stage1", "press Corner");
 		Assert.Equal(GameState.LEVEL, game.State);
-		Assert.Equal("Reflections", game.Find("StageText").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("Reflections", game.Text("StageText"));
 		game.Do("wait 3");
 		Assert.Equal("0/1", game.Text("Diamonds"));
 		Assert.Equal("1", game.Text("ButtonMirrorTypeA"));
@@ -132,7 +132,7 @@ public class JobTests
 	{
 		var game = new Game(Game.SaveWith());
 		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "press ButtonHint");
-		Assert.Equal("Watch a video to reveal the hints?", game.Find("Title").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("Watch a video to reveal the hints?", game.Text("Title"));
 		game.Do("press YesButton", "wait 1");
 		Assert.True(HintManager.instance.HintShown);
 		Assert.True(game.Shows("Hint_MirrorA_1(Clone)"));
