@@ -14,7 +14,8 @@ public static class Program
 {
 	public const string Help =
 		"press NAME      pointer down and up on an object (its name or the text of its label)\n" +
-		"down|up|exit NAME  one pointer event on an object\n" +
+		"down|exit NAME  one pointer event on an object\n" +
+		"up NAME         the release of the object that took the down, with the exit it sends\n" +
 		"touch NAME | touch X Y  a one-finger tap on an object or a screen point\n" +
 		"drag NAME NAME  one finger from an object to another\n" +
 		"drag2 DX DY     a two-finger drag by DX, DY pixels\n" +

@@ -25,8 +25,6 @@ namespace SmartLocalization
         public static string Folder = AppContext.BaseDirectory;
 
         public static LanguageManager Instance => instance ?? (instance = new LanguageManager());
-        public static bool HasInstance => instance != null;
-        public static void Reset() { instance = null; }
 
         LanguageManager() { ChangeLanguage("en"); }
 

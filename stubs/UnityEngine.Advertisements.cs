@@ -15,11 +15,9 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static int Shown;
         public static bool IsReady(string placementId) => true;
         public static void Show(string placementId, ShowOptions options)
         {
-            Shown++;
             options?.resultCallback?.Invoke(ShowResult.Finished);
         }
     }

@@ -3,7 +3,8 @@
  * interfaces and the dispatch of a press on a named object. There is no screen to hit-test, so the
  * host names the pressed object; its pointer events go to every handler on it and up its parent
  * chain, with selectedObject and lastPress set to the pressed object. A press on a Selectable that
- * is not interactable is ignored, as Unity ignores it.
+ * is not interactable is ignored, as Unity ignores it. The up goes only to the object that took the
+ * down, and is followed by the exit that a touch release sends.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +14,6 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 
     public class BaseEventData { public GameObject selectedObject; }
@@ -26,6 +26,8 @@ namespace UnityEngine.EventSystems
 
     public static class EventSystem
     {
+        static GameObject pressed;
+
         static IEnumerable<T> Handlers<T>(GameObject go)
         {
             var list = new List<T>();
@@ -47,15 +49,19 @@ namespace UnityEngine.EventSystems
         public static bool Down(GameObject go)
         {
             if (!Pressable(go)) return false;
+            pressed = go;
             foreach (var h in Handlers<IPointerDownHandler>(go)) Engine.Call(() => h.OnPointerDown(Data(go)), go);
             return true;
         }
 
+        /// <summary>Pointer up on the object that took the down, if still active, then its exit; the down is forgotten.</summary>
         public static bool Up(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy) return false;
+            var down = pressed;
+            pressed = null;
+            if (go == null || go != down || !go.activeInHierarchy) return false;
             foreach (var h in Handlers<IPointerUpHandler>(go)) Engine.Call(() => h.OnPointerUp(Data(go)), go);
-            foreach (var h in go.GetComponents<IPointerClickHandler>()) Engine.Call(() => h.OnPointerClick(Data(go)), go);
+            Exit(go);
             return true;
         }
 
@@ -66,7 +72,7 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        /// <summary>A tap: pointer down, then up and click.</summary>
+        /// <summary>A tap: pointer down, then up.</summary>
         public static bool Press(GameObject go)
         {
             // The down may hide the object (a button that closes its own panel); it was still pressed.

@@ -1,9 +1,7 @@
 /*
  * Stand-in for Unity's UI package (namespace UnityEngine.UI): graphics keep their colour and text,
- * a button keeps its colours and interactable flag and runs its onClick listeners when pressed
- * through the EventSystems stand-in. Nothing is drawn.
+ * a button keeps its colours and interactable flag. Nothing is drawn.
  */
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -20,7 +18,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public struct ColorBlock
@@ -40,11 +37,7 @@ namespace UnityEngine.UI
         public ColorBlock colors = ColorBlock.defaultColorBlock;
     }
 
-    public class Button : Selectable, IPointerClickHandler
-    {
-        public Events.UnityEvent onClick = new Events.UnityEvent();
-        public void OnPointerClick(PointerEventData eventData) { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
-    }
+    public class Button : Selectable { }
 
     public class ScrollRect : Behaviour
     {

@@ -319,8 +319,6 @@ namespace UnityEngine
         }
     }
 
-    [Flags] public enum HideFlags { None = 0 }
-
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -507,9 +505,7 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Invocation { target = this, method = method, due = Time.time + time });
         }
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == (object)this);
         public void CancelInvoke(string method) => Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == method);
-        public bool IsInvoking(string method) => Engine.invokes.Any(i => i.target == (object)this && i.method == method);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -519,10 +515,6 @@ namespace UnityEngine
             co.MoveNext();
             return co;
         }
-        public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(k => k.owner == (object)this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public enum Space { World, Self }
@@ -642,7 +634,6 @@ namespace UnityEngine
     {
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 sizeDelta;
     }
 
     [Serializable]
@@ -808,21 +799,10 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-        public static float Abs(float f) => Math.Abs(f);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
-        public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static float Clamp01(float v) => Clamp(v, 0, 1);
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+        public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
-        public static bool Approximately(float a, float b) => Math.Abs(a - b) < 1e-5f;
     }
 
     public static class Random
@@ -830,8 +810,6 @@ namespace UnityEngine
         static System.Random rng = new System.Random(0);
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static int Range(int min, int max) => rng.Next(min, max);
-        public static float value => (float)rng.NextDouble();
     }
 
     public static class Time
@@ -840,8 +818,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static int frameCount => Engine.Frame;
         static float scale = 1;
         public static float timeScale { get => scale; set => scale = Math.Max(0, value); }
         internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; scale = 1; }
@@ -875,13 +851,10 @@ namespace UnityEngine
         internal static void Reset() { down.Clear(); up.Clear(); current = new Touch[0]; }
         internal static void EndFrame() { down.Clear(); up.Clear(); }
         public static int touchCount => current.Length;
-        public static Touch[] touches => current.ToArray();
         public static Touch GetTouch(int index) => current[index];
         public static bool GetKeyDown(string name) => down.Contains(name.ToLowerInvariant());
         public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
         public static bool GetKeyUp(string name) => up.Contains(name.ToLowerInvariant());
-        public static bool GetKeyUp(KeyCode key) => GetKeyUp(key.ToString());
-        public static bool touchSupported => true;
     }
 
     public static class Debug
@@ -893,14 +866,12 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { English, Japanese, French, Spanish, German, Italian, Korean, Portuguese, Russian, Unknown }
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static string persistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mirrorgame");
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static bool isPlaying => true;
         public static int targetFrameRate;
         public static void Quit() { Engine.QuitRequested = true; }
@@ -1055,8 +1026,6 @@ namespace UnityEngine
         internal override bool Contains(Vector3 p) => (p - transform.TransformPoint(center)).magnitude <= WorldRadius;
     }
 
-    public class Rigidbody : Component { public bool isKinematic; }
-
     public static class Physics
     {
         internal static IEnumerable<Collider> Colliders()
@@ -1193,9 +1162,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string text) { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class SelectionBase : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

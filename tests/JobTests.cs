@@ -66,7 +66,7 @@ public class JobTests
 		Assert.True(game.Shows("PanelLocked"));
 		Assert.True(game.Shows("LevelPackPurchaseButton"));
 		Assert.Contains("\"purchasedStagePacks\":[]", game.Save);
-		game.Do("press Double Corner", "wait 2");
+		game.Do("press Double Corner", "up Double Corner", "wait 2");
 		Assert.Equal(GameState.MAIN_MENU, game.State);
 	}
 
@@ -149,6 +149,8 @@ public class JobTests
 		var x = Camera.main.transform.position.x;
 		game.Do("down ButtonCameraPan", "drag2 100 0", "up ButtonCameraPan");
 		Assert.True(Camera.main.transform.position.x < x);
+		game.Do("touch Tile_2_0");
+		Assert.True(game.Shows("EntitySpawnMarker"));
 		game.Do("pinch 200");
 		Assert.True(Camera.main.orthographic);
 		game.Do("pinch -200");
