@@ -3,7 +3,9 @@
  * GameManager.OnStateChange and turns each change, read with the previous state, into one of the
  * virtual calls: LEVEL after PAUSED is an unpause and any other LEVEL a level load; PAUSED and
  * LEVEL_CLEARED map to their own calls. MAIN_MENU first gives OnMainMenuLoadedFirstTime the first
- * time this object sees it, or OnLevelExited when coming from a level, and then OnMainMenu.
+ * time this object sees it, or OnLevelExited when coming from a level, and then OnMainMenu. An
+ * object destroyed while the game is in LEVEL or PAUSED is being left with its level and gets
+ * OnLevelExited as it goes.
  */
 using UnityEngine;
 
@@ -19,6 +21,10 @@ public class BaseClass : MonoBehaviour
 	void OnDestroy()
 	{
 		GameManager.Instance.OnStateChange -= HandleOnStateChange;
+		if (GameManager.Instance.GameState == GameState.LEVEL || GameManager.Instance.GameState == GameState.PAUSED)
+		{
+			OnLevelExited();
+		}
 	}
 
 	private void HandleOnStateChange()

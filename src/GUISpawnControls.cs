@@ -2,7 +2,8 @@
  * The spawn controls: one counter button per kind of inventory piece. Invalidate shows each kind's
  * count and disables a button whose kind has run out. The chosen piece stays chosen: choosing it
  * while the spawn marker shows, or touching a floor tile while it is chosen, spawns one from the
- * inventory there and selects it. Disable makes the buttons unpressable; Enable restores them.
+ * inventory there and selects it; a piece that the tile cannot take goes back to the inventory.
+ * Disable makes the buttons unpressable; Enable restores them.
  */
 using UnityEngine;
 
@@ -45,10 +46,7 @@ public class GUISpawnControls : MonoBehaviour
 
 	void OnDestroy()
 	{
-		if (FloorController.isActive)
-		{
-			FloorController.instance.OnUserTouchedFloor -= HandleOnUserTouchedFloor;
-		}
+		FloorController.instance.OnUserTouchedFloor -= HandleOnUserTouchedFloor;
 	}
 
 	private void HandleOnUserTouchedFloor(FloorTile tile)
@@ -78,6 +76,14 @@ public class GUISpawnControls : MonoBehaviour
 			return;
 		}
 		FloorController.instance.Spawn(entity);
+		if (!entity.activeSelf)
+		{
+			// The tile under the marker is taken: the piece goes back to the inventory, which
+			// finds its kind only while it is active.
+			entity.SetActive(true);
+			inventory.Register(entity);
+			return;
+		}
 		EntityInteractive interactive = entity.GetComponentInChildren<EntityInteractive>();
 		if (interactive != null)
 		{

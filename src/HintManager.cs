@@ -51,10 +51,7 @@ public class HintManager : Manager
 		Sounds.Instance.Play(Sounds.Instance.SFXHintReveal);
 		foreach (Hint hint in hints)
 		{
-			if (hint != null)
-			{
-				hint.Show();
-			}
+			hint.Show();
 		}
 	}
 

@@ -40,6 +40,7 @@ public class MainMenuPanel : MMPanel, IPointerDownHandler, IPointerUpHandler {
 
                     //hook into buttons
                     confirmDialog.OnConfirm += HandleOnDialogExitConfirm;
+                    confirmDialog.OnDecline += HandleOnDialogExitDecline;
                 }
                 break;
         }
@@ -54,5 +55,10 @@ public class MainMenuPanel : MMPanel, IPointerDownHandler, IPointerUpHandler {
 
     private void HandleOnDialogExitConfirm() {
         Application.Quit();
+    }
+
+    private void HandleOnDialogExitDecline() {
+        confirmDialog.OnDecline -= HandleOnDialogExitDecline;
+        confirmDialog.OnConfirm -= HandleOnDialogExitConfirm;
     }
 }

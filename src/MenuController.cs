@@ -50,11 +50,6 @@ public class MenuController : MonoBehaviour, IPointerUpHandler
 		}
 	}
 
-	public MenuState State
-	{
-		get { return state; }
-	}
-
 	void Start()
 	{
 		TransitionToState(MenuState.MAIN);

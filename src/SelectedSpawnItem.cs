@@ -5,7 +5,5 @@ public enum SelectedSpawnItem
 {
 	NULL,
 	MIRROR_A,
-	MIRROR_B,
-	WARP_IN,
-	WARP_OUT
+	MIRROR_B
 }

@@ -34,7 +34,7 @@ public class StageController : MonoBehaviour
 
 	void Update()
 	{
-		if (!interactive || cameraPanEnabled || Input.touchCount != 1 || Camera.main == null)
+		if (!interactive || cameraPanEnabled || Input.touchCount != 1)
 		{
 			return;
 		}

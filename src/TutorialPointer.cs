@@ -11,13 +11,11 @@ public class TutorialPointer : MonoBehaviour
 
 	public Transform TargetTransformUI
 	{
-		get { return targetUI; }
 		set { targetUI = value; targetWorld = null; Follow(); }
 	}
 
 	public Transform TargetTransformWorld
 	{
-		get { return targetWorld; }
 		set { targetWorld = value; targetUI = null; Follow(); }
 	}
 
@@ -46,7 +44,7 @@ public class TutorialPointer : MonoBehaviour
 		{
 			transform.position = targetUI.position;
 		}
-		else if (targetWorld != null && Camera.main != null)
+		else if (targetWorld != null)
 		{
 			transform.position = Camera.main.WorldToScreenPoint(targetWorld.position);
 		}

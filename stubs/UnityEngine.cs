@@ -238,7 +238,7 @@ namespace UnityEngine
             else if (o is Component c && !c.destroyed)
             {
                 if (c is Behaviour b && b.enabledSent) { b.enabledSent = false; b.Send("OnDisable"); }
-                if (c.awoken) c.Send("OnDestroy");
+                if (c.awoken) { c.awoken = false; c.Send("OnDestroy"); }
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 Engine.invokes.RemoveAll(i => i.target == (object)c);

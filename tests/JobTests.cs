@@ -71,9 +71,9 @@ public class JobTests
 	}
 
 	[Fact]
-	public void LoadingALevelShowsItsIntroductionAndResetsTheManagers()
+	public void LoadingALevelShowsItsIntroductionAndTheNextLevelStartsWithItsOwnCounts()
 	{
-		var game = new Game(Game.SaveWith());
+		var game = new Game(Game.SaveWith(",\"reflections-01\""));
 		game.Do("press ContinueButton", "press Stage1", "press Corner");
 		Assert.Equal(GameState.LEVEL, game.State);
 		Assert.Equal("Reflections", game.Text("StageText"));
@@ -82,6 +82,17 @@ public class JobTests
 		Assert.Equal("1", game.Text("ButtonMirrorTypeA"));
 		Assert.True(game.Shows("LaserCannon"));
 		Assert.Equal("LevelMusic", GameObject.Find("Sounds").GetComponents<AudioSource>().Select(s => s.clip?.name).First(n => n != null && n.Contains("Music")));
+		game.Do(Game.SolveCorner);
+		game.Do("press ButtonFireA", "wait 4", "press ContinueButton", "wait 3");
+		Assert.Equal(GameState.LEVEL, game.State);
+		Assert.Equal("0/1", game.Text("Diamonds"));
+		Assert.Equal("1", game.Text("ButtonMirrorTypeA"));
+		Assert.Equal("0", game.Text("ButtonMirrorTypeB"));
+		Assert.Contains("\"lastPlayedLevelUid\":\"reflections-02\"", game.Save);
+		Assert.Contains("\"completedLevels\":[\"tutorial-01\",\"reflections-01\"]", game.Save);
+		game.Do("press ButtonPause", "press ExitLevelButton", "press YesButton", "wait 3", "press ContinueButton", "press Stage1");
+		var corner = Engine.SceneObjects.First(o => o.name == "LevelSelectItem(Clone)" && o.activeInHierarchy);
+		Assert.True(corner.transform.Find("PanelCompleted").gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -207,18 +218,32 @@ public class JobTests
 	}
 
 	[Fact]
-	public void ClearingALevelContinuesToTheNextAndShowsItCompleted()
+	public void DecliningTheExitDialogLeavesTheNextDialogsYesAlone()
 	{
-		var game = new Game(Game.SaveWith(",\"reflections-01\""));
-		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3");
-		game.Do(Game.SolveCorner);
-		game.Do("press ButtonFireA", "wait 4", "press ContinueButton", "wait 3");
-		Assert.Equal(GameState.LEVEL, game.State);
-		Assert.Contains("\"lastPlayedLevelUid\":\"reflections-02\"", game.Save);
-		Assert.Contains("\"completedLevels\":[\"tutorial-01\",\"reflections-01\"]", game.Save);
-		game.Do("press ButtonPause", "press ExitLevelButton", "press YesButton", "wait 3", "press ContinueButton", "press Stage1");
-		var corner = Engine.SceneObjects.First(o => o.name == "LevelSelectItem(Clone)" && o.activeInHierarchy);
-		Assert.True(corner.transform.Find("PanelCompleted").gameObject.activeSelf);
+		var game = new Game();
+		game.Do("press ExitButton", "press NoButton", "press NewButton", "wait 3", "key escape", "press ExitLevelButton", "press YesButton", "wait 2");
+		Assert.False(Engine.QuitRequested);
+		Assert.Equal(GameState.MAIN_MENU, game.State);
+	}
+
+	[Fact]
+	public void LeavingTheFirstTutorialPartWayDropsItsFloorHandler()
+	{
+		var game = new Game(Game.SaveWith());
+		game.Do("press ContinueButton", "press Stage0", "press First Light", "wait 3", "press ButtonMirrorTypeA", "wait 1", "key escape", "press ExitLevelButton", "press YesButton",
+			"press ContinueButton", "press Stage1", "press Corner", "wait 3", "touch Tile_2_0");
+		Assert.DoesNotContain("wrong tile!", game.Output);
+	}
+
+	[Fact]
+	public void APieceChosenForATakenTileStaysInTheInventory()
+	{
+		var game = new Game(Game.SaveWith());
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "touch Tile_4_0", "press ButtonMirrorTypeA", "press ButtonRotateLeft", "wait 1",
+			"touch 50 50", "touch Tile_4_0", "press ButtonMirrorTypeB");
+		Assert.Equal("1", game.Text("ButtonMirrorTypeB"));
+		game.Do("touch Tile_2_0");
+		Assert.Equal(new Vector3(2, 0, 0), game.Find("MirrorB_1").transform.position);
 	}
 
 	[Fact]
