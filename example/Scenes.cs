@@ -25,7 +25,8 @@ public static class Scenes
 			Diamond(0, -4);
 			Mirror("MirrorA_1", 4, 0);
 			Mirror("MirrorA_2", 4, -4);
-			var tutorial = level.gameObject.AddComponent<LSIntroduceControls>();
+			Pointers();
+			var tutorial = Go("Tutorial", level).AddComponent<LSIntroduceControls>();
 			tutorial.firstTileToTouch = Tile(2, 2);
 			tutorial.firstTileToMoveTo = Tile(4, 0);
 			tutorial.secondTileToTouch = Tile(4, -4);
@@ -33,6 +34,7 @@ public static class Scenes
 		Level("Level_TutorialBlock", () =>
 		{
 			Corner(true);
+			Pointers();
 			level.gameObject.AddComponent<LSTutorialBlock>();
 		});
 		Level("Level_TutorialCannon", () =>
@@ -52,6 +54,10 @@ public static class Scenes
 		{
 			Corner(false);
 			Mirror("MirrorB_1", 2, 4, true).hintIndex = -1;
+			// Another way: a movable warp-in for the beam's path and a warp-out for the tile beside the diamond.
+			Tile(2, 4);
+			WarpIn(0, -2, true);
+			WarpOut(0, -4, true);
 		});
 		Level("Level_Warp", () =>
 		{
@@ -60,9 +66,10 @@ public static class Scenes
 			Tiles(new[] { 8 }, new[] { 0, 2, 4 });
 			Cannon(0, 0);
 			Mirror("MirrorA_1", 4, 0);
-			Warp(4, 4, 8, 0);
+			WarpIn(4, 4);
+			WarpOut(8, 0);
 			Diamond(8, 4);
-		});
+		}, 1.2f);
 	}
 
 	static Transform level;
@@ -257,12 +264,6 @@ public static class Scenes
 
 		Keep(Go("ApplicationGUI")).AddComponent<ApplicationGUI>().buttonMinimize = Btn("ButtonMinimize", GameObject.Find("ApplicationGUI").transform, "_");
 
-		var pointers = Keep(Ui("TutorialPointers")).AddComponent<TutorialPointers>();
-		pointers.pointerRightSingleTap = Ui("PointerRightSingleTap", pointers.transform).AddComponent<TutorialPointer>();
-		pointers.pointerRightMoveLeft = Ui("PointerRightMoveLeft", pointers.transform).AddComponent<TutorialPointer>();
-		pointers.pointerRightSingleTap.gameObject.SetActive(false);
-		pointers.pointerRightMoveLeft.gameObject.SetActive(false);
-
 		var game = Keep(Go("GameController")).AddComponent<GameController>();
 		game.audioMixerSFX = sfx;
 		game.audioMixerBGM = bgm;
@@ -357,7 +358,7 @@ public static class Scenes
 
 	// ---- levels ----
 
-	static void Level(string sceneName, Action content)
+	static void Level(string sceneName, Action content, float zoom = 1)
 	{
 		Engine.RegisterScene(sceneName, () =>
 		{
@@ -366,6 +367,7 @@ public static class Scenes
 			var scene = Go("Scene").AddComponent<Scene>();
 			scene.gamestate = GameState.LEVEL;
 			scene.music = Clip("LevelMusic");
+			scene.cameraZoom = zoom;
 		});
 	}
 
@@ -389,6 +391,16 @@ public static class Scenes
 		Diamond(0, 4);
 		Mirror("MirrorB_1", 4, 4, true);
 		return Mirror("MirrorA_1", 4, 0);
+	}
+
+	/// <summary>The tutorial's pointing hands, hidden until a step shows them; they go with their level.</summary>
+	static void Pointers()
+	{
+		var pointers = Ui("TutorialPointers", level).AddComponent<TutorialPointers>();
+		pointers.pointerRightSingleTap = Ui("PointerRightSingleTap", pointers.transform).AddComponent<TutorialPointer>();
+		pointers.pointerRightMoveLeft = Ui("PointerRightMoveLeft", pointers.transform).AddComponent<TutorialPointer>();
+		pointers.pointerRightSingleTap.gameObject.SetActive(false);
+		pointers.pointerRightMoveLeft.gameObject.SetActive(false);
 	}
 
 	static void Tiles(int[] xs, int[] zs)
@@ -485,34 +497,52 @@ public static class Scenes
 		go.AddComponent<EntityInteractive>().markerUserSelected = Go("SelectedMarker", go.transform);
 		go.AddComponent<EntityInteractiveMovable>();
 		go.AddComponent<EntityInteractiveRotatable>();
+		ToInventory(go);
+		return mirror;
+	}
 
-		var placeholder = Go("EntitySpawn", level, x, 0, z);
+	/// <summary>Hands the object to the inventory through an EntitySpawn placeholder at its place.</summary>
+	static void ToInventory(GameObject go)
+	{
+		var placeholder = Go("EntitySpawn", level, go.transform.position.x, 0, go.transform.position.z);
 		go.transform.SetParent(placeholder.transform);
 		var spawn = placeholder.AddComponent<EntitySpawn>();
 		spawn.prefabToSpawn = go;
 		typeof(EntitySpawn).GetField("createdPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(spawn, go);
-		return mirror;
 	}
 
-	static void Warp(int inX, int inZ, int outX, int outZ)
+	/// <summary>A movable piece, handed to the inventory for the user to place.</summary>
+	static void Movable(GameObject go)
 	{
-		var warpIn = Go("WarpIn", level, inX, 0, inZ);
+		go.AddComponent<EntityInteractive>().markerUserSelected = Go("SelectedMarker", go.transform);
+		go.AddComponent<EntityInteractiveMovable>();
+		ToInventory(go);
+	}
+
+	/// <summary>A warp-in on a tile, or a movable one in the inventory.</summary>
+	static void WarpIn(int x, int z, bool movable = false)
+	{
+		var warpIn = Go(movable ? "WarpInMovable" : "WarpIn", level, x, 0, z);
 		var inCollider = Go("WarpInCollider", warpIn.transform);
 		inCollider.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
 		inCollider.AddComponent<WarpInLaserCollider>();
-		warpIn.AddComponent<WarpIn>().laserdust = Go("LaserDust", warpIn.transform).AddComponent<ParticleSystem>();
-		Tile(inX, inZ);
+		var warp = movable ? warpIn.AddComponent<WarpInMovable>() : warpIn.AddComponent<WarpIn>();
+		warp.laserdust = Go("LaserDust", warpIn.transform).AddComponent<ParticleSystem>();
+		if (movable) Movable(warpIn); else Tile(x, z);
+	}
 
-		var warpOut = Go("WarpOut", level, outX, 0, outZ);
+	static void WarpOut(int x, int z, bool movable = false)
+	{
+		var warpOut = Go(movable ? "WarpOutMovable" : "WarpOut", level, x, 0, z);
 		warpOut.tag = "WarpOut";
 		Go("SpawnLocator", warpOut.transform, 0, 0.5f, 0);
 		var outCollider = Go("WarpOutCollider", warpOut.transform);
 		outCollider.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
 		outCollider.AddComponent<WarpOutLaserCollider>();
-		var exit = warpOut.AddComponent<WarpOut>();
+		var exit = movable ? warpOut.AddComponent<WarpOutMovable>() : warpOut.AddComponent<WarpOut>();
 		exit.laserdust = Go("LaserDust", warpOut.transform).AddComponent<ParticleSystem>();
 		exit.laserBeamSpawn = BeamPrefab();
-		Tile(outX, outZ);
+		if (movable) Movable(warpOut); else Tile(x, z);
 	}
 
 	/// <summary>A trigger over a tile that relays what enters it to the main camera.</summary>

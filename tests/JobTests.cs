@@ -117,12 +117,26 @@ public class JobTests
 	public void FiringCatchesTheDiamondAndClearsTheLevelThenTheStageEnds()
 	{
 		var game = new Game(Game.SaveWith(",\"reflections-01\",\"reflections-02\"", ",\"reflections-01\""));
-		game.Do("press ContinueButton", "press Stage1", "press Wormhole", "wait 3", "touch Tile_4_0", "press ButtonMirrorTypeA", "press ButtonRotateRight", "press ButtonRotateRight", "press ButtonFireA", "wait 1");
+		game.Do("press ContinueButton", "press Stage1", "press Wormhole", "wait 3");
+		Assert.Equal(16.8f, Camera.main.transform.position.y, 3);
+		game.Do("touch Tile_4_0", "press ButtonMirrorTypeA", "press ButtonRotateRight", "press ButtonRotateRight", "press ButtonFireA", "wait 1");
 		Assert.Equal(GameState.LEVEL_CLEARED, game.State);
 		Assert.True(game.Find("Diamond").GetComponent<Diamond>().meshGlow.activeSelf);
 		game.Do("wait 3", "press ContinueButton", "wait 3");
 		Assert.Equal(GameState.MAIN_MENU, game.State);
 		Assert.Contains("\"completedStages\":[\"stage-reflections\"]", game.Save);
+	}
+
+	[Fact]
+	public void MovableWarpsArePlacedFromTheSpawnControlsAndCarryTheBeam()
+	{
+		var game = new Game(Game.SaveWith());
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "touch Tile_2_0", "press ButtonWarpInMovable", "wait 1", "touch Tile_2_4", "press ButtonWarpOutMovable", "wait 1");
+		Assert.Equal("0", game.Text("ButtonWarpInMovable"));
+		Assert.Equal(new Vector3(2, 0, 4), game.Find("WarpOutMovable").transform.position);
+		game.Do("press ButtonFireA", "wait 2");
+		Assert.Equal(GameState.LEVEL_CLEARED, game.State);
+		Assert.False(game.Shows("MirrorA_1"));
 	}
 
 	[Fact]
@@ -177,6 +191,7 @@ public class JobTests
 		game.Do("touch Tile_2_2", "wait 1", "drag MirrorA_2 Tile_4_0", "wait 1", "press ButtonMirrorTypeA", "wait 1", "touch Tile_4_-4", "wait 1",
 			"press ButtonRotateRight", "press ButtonRotateRight", "wait 1", "press ButtonFireA", "wait 3");
 		Assert.Equal(GameState.LEVEL_CLEARED, game.State);
+		Assert.True(game.Shows("Level"));
 		Assert.Contains("\"completedLevels\":[\"tutorial-01\"]", game.Save);
 	}
 
@@ -230,8 +245,9 @@ public class JobTests
 	public void LeavingTheFirstTutorialPartWayDropsItsFloorHandler()
 	{
 		var game = new Game(Game.SaveWith());
-		game.Do("press ContinueButton", "press Stage0", "press First Light", "wait 3", "press ButtonMirrorTypeA", "wait 1", "key escape", "press ExitLevelButton", "press YesButton",
-			"press ContinueButton", "press Stage1", "press Corner", "wait 3", "touch Tile_2_0");
+		game.Do("press ContinueButton", "press Stage0", "press First Light", "wait 3", "press ButtonMirrorTypeA", "wait 1", "key escape", "press ExitLevelButton", "press YesButton");
+		Assert.False(game.Shows("PointerRightSingleTap"));
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "touch Tile_2_0");
 		Assert.DoesNotContain("wrong tile!", game.Output);
 	}
 
