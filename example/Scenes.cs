@@ -494,10 +494,8 @@ public static class Scenes
 		collider.size = new Vector3(2, 1, 0.1f);
 		collider.center = new Vector3(0, 0.5f, 0);
 		go.tag = "Mirror";
-		go.AddComponent<EntityInteractive>().markerUserSelected = Go("SelectedMarker", go.transform);
-		go.AddComponent<EntityInteractiveMovable>();
+		Movable(go);
 		go.AddComponent<EntityInteractiveRotatable>();
-		ToInventory(go);
 		return mirror;
 	}
 
