@@ -16,12 +16,12 @@ public class CameraScreenshot : MonoBehaviour {
 	private void Update () {
 		 if (gui == null) {
 			gui = GameObject.Find("GameGUICanvas");
-			gui.gameObject.SetActive(false);
+			if (gui) gui.gameObject.SetActive(false);
 		}
 		 
 		 if(fpscounter == null) {
 		  fpscounter = GameObject.Find("FPSCounter");
-		  fpscounter.gameObject.SetActive(false);
+		  if (fpscounter) fpscounter.gameObject.SetActive(false);
 		 }
 	}
 }

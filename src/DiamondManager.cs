@@ -109,7 +109,7 @@ public class DiamondManager : Manager
         inCombo = true;
         if (leanTweenComboTimer != null)
         {
-            leanTweenComboTimer.pause();
+            LeanTween.cancel(leanTweenComboTimer.uniqueId);
         }
         leanTweenComboTimer = LeanTween.delayedCall(comboWithinSeconds, StopCombo);
 	}

@@ -103,14 +103,7 @@ public class GUISpawnControls : MonoBehaviour
 	private void SetAmount(GUISpawnControlsButton button, int amount)
 	{
 		button.Amount = amount;
-		if (amount > 0)
-		{
-			button.Interactive(true);
-		}
-		else
-		{
-			button.GetComponent<UnityEngine.UI.Button>().interactable = false;
-		}
+		button.Interactive(amount > 0);
 	}
 
 	public void Enable()

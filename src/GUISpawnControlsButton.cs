@@ -1,7 +1,7 @@
 /*
  * A counter button for the spawn controls that shows a number in its child Text and pulses in
  * scale while selected. Awake caches the label and two colour blocks, and Interactive applies the
- * brighter one. Setting Amount refreshes the label after calling the increase or decrease hook.
+ * brighter one, or the plain one when the button is turned off. Setting Amount refreshes the label after calling the increase or decrease hook.
  * Select starts the pulse coroutine, and Deselect clears the flag that keeps it looping.
  */
 using UnityEngine;
@@ -19,6 +19,7 @@ public class GUISpawnControlsButton : GUIButton {
 	private ColorBlock colorBlockEnabled;
 	private ColorBlock colorBlockDisabled;
 	private bool selected;
+	private Coroutine pulse;
 	
 	public bool isSelected{
 		get {
@@ -71,17 +72,25 @@ public class GUISpawnControlsButton : GUIButton {
 			GetComponent<Button>().colors = colorBlockEnabled;
 			textfield.color = GetComponent<Button>().colors.normalColor;
 		}
+		else{
+			GetComponent<Button>().interactable = false;
+			GetComponent<Button>().colors = colorBlockDisabled;
+			textfield.color = GetComponent<Button>().colors.disabledColor;
+		}
 	}
 	
 	public void Select(){
 		// Returning here keeps a second pulse coroutine from starting while one is already
-		// running.
+		// running; one still looping after a Deselect is stopped before the new one starts.
 		if(selected){
 			return;
 		}
 		
 		selected = true;
-		StartCoroutine(AnimateSelectedIdle());
+		if(pulse != null){
+			StopCoroutine(pulse);
+		}
+		pulse = StartCoroutine(AnimateSelectedIdle());
 	}
 	public void Deselect(){
 		selected = false;

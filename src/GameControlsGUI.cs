@@ -148,8 +148,10 @@ public class GameControlsGUI : BaseClass, IPointerDownHandler, IPointerUpHandler
 			case "ButtonHint":
 				Sounds.Instance.Play(Sounds.Instance.SFXButtonGUI, false);
 				
-				// These handlers are added on every hint press. They are removed on decline or
-				// after a finished ad.
+				// These handlers are added on every hint press, after any left from an earlier press
+				// are taken off. They are removed on decline or after a finished ad.
+				ConfirmDialog.instance.OnDecline -= HandleOnDialogHintDecline;
+				ConfirmDialog.instance.OnConfirm -= HandleOnDialogHintConfirm;
 				ConfirmDialog.instance.OnDecline += HandleOnDialogHintDecline;
 				ConfirmDialog.instance.OnConfirm += HandleOnDialogHintConfirm;
 				ConfirmDialog.instance.Show(SmartLocalization.LanguageManager.Instance.GetTextValue("DialogQuestion.Hint"));

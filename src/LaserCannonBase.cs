@@ -11,7 +11,7 @@ public class LaserCannonBase : MonoBehaviour {
 	void Update () {
 	
 		if (cannon != null) {
-			gameObject.transform.rotation = Quaternion.Euler (0, Mathf.Round(-cannon.transform.rotation.y), 0);
+			gameObject.transform.rotation = Quaternion.Euler (0, Mathf.Round(-cannon.transform.eulerAngles.y), 0);
 		}
 	}
 }

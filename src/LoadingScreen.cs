@@ -35,7 +35,7 @@ public class LoadingScreen : BaseClass {
 
     public override void OnLevelExited() {
         Hide(0.5f);
-        base.OnLevelLoaded();
+        base.OnLevelExited();
     }
 
     public override void OnLevelLoaded() {

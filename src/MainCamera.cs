@@ -17,10 +17,10 @@ public class MainCamera : MonoBehaviour
 	{
 		blur = GetComponent<BlurOptimized>();
 
+		defaultStartPos = transform.position;
 		GameManager.Instance.OnStateChange += HandleOnStateChange;
 		// Applies the state already in effect, not only later changes.
 		HandleOnStateChange ();
-		defaultStartPos = transform.position;
 	}
 
 	/// <summary>

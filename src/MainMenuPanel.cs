@@ -12,6 +12,10 @@ public class MainMenuPanel : MMPanel, IPointerDownHandler, IPointerUpHandler {
         GameManager.Instance.OnStateChange += HandleOnStateChange;
     }
 
+    public void OnDestroy() {
+        GameManager.Instance.OnStateChange -= HandleOnStateChange;
+    }
+
 	// Use this for initialization
     void Start () {
         if (string.IsNullOrEmpty(GameController.Instance.SaveData.lastPlayedLevelUid))

@@ -1,6 +1,6 @@
 /*
  * Base for per-level managers. It registers with LevelManager on Awake and runs Reset when enabled
- * or when the game state changes to the main menu.
+ * or when the game state changes to the main menu, until it is destroyed.
  */
 using UnityEngine;
 
@@ -16,6 +16,11 @@ public class Manager : MonoBehaviour
 		LevelManager.instance.RegisterManager(this);
 		GameManager.Instance.OnStateChange += HandleOnStateChange;
 		HandleOnStateChange();
+	}
+	
+	void OnDestroy()
+	{
+		GameManager.Instance.OnStateChange -= HandleOnStateChange;
 	}
 	
 	private void HandleOnStateChange ()

@@ -1,8 +1,8 @@
 /*
  * Entry portal. Each laser hit works out the beam's direction from its last two shape points. It
  * then creates a Warp that spawns a matching beam at the WarpOut, and shows the dust effect. When
- * hits stop, emission ends and the portal rotates back to Y 0 over one second before hiding the
- * dust.
+ * hits stop, emission ends, the warps are let go, and the portal rotates back to Y 0 over one
+ * second before hiding the dust.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -70,6 +70,7 @@ public class WarpIn : EntityBase {
 	protected override void LaserHitStop ()
 	{
 		laserdust.enableEmission = false;
+		warps.Clear();
 		LeanTween.rotateY (gameObject, 0, 1).setOnComplete(() => Reset());
 
 

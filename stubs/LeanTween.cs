@@ -16,7 +16,7 @@ public class LTDescr
 {
     internal GameObject target;
     internal float time, delay, passed;
-    internal bool started, paused, estimated, pingPong, done;
+    internal bool started, estimated, pingPong, done;
     internal LeanTweenType ease = LeanTweenType.linear;
     internal Func<Vector3> getFrom;
     internal Action<Vector3> apply;
@@ -30,12 +30,12 @@ public class LTDescr
     public LTDescr setOnUpdate(Action<float> value) { onUpdate = value; return this; }
     public LTDescr setUseEstimatedTime(bool value) { estimated = value; return this; }
     public LTDescr setLoopPingPong() { pingPong = true; return this; }
-    public LTDescr pause() { paused = true; return this; }
-    public LTDescr resume() { paused = false; return this; }
+    public int uniqueId { get; } = ++count;
+    static int count;
 
     internal void Step()
     {
-        if (paused || done) return;
+        if (done) return;
         if (target is object && !target) { done = true; return; }
         float dt = estimated ? Time.unscaledDeltaTime : Time.deltaTime;
         if (delay > 0)
@@ -168,5 +168,10 @@ public static class LeanTween
     public static void cancel(GameObject go)
     {
         foreach (var t in tweens) if (t.target == go) t.done = true;
+    }
+
+    public static void cancel(int uniqueId)
+    {
+        foreach (var t in tweens) if (t.uniqueId == uniqueId) t.done = true;
     }
 }

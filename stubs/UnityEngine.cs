@@ -515,6 +515,7 @@ namespace UnityEngine
             co.MoveNext();
             return co;
         }
+        public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
     }
 
     public enum Space { World, Self }

@@ -150,14 +150,17 @@ public class JobTests
 		Assert.Equal(GameState.LEVEL, game.State);
 		game.Do("key escape", "press ExitLevelButton", "press YesButton", "wait 3");
 		Assert.Equal(GameState.MAIN_MENU, game.State);
+		Assert.True(Engine.SceneObjects.First(o => o.name == "MainCamera").transform.position == new Vector3(4, 14, -8));
 	}
 
 	[Fact]
 	public void TheHintButtonAsksWatchesTheAdAndShowsTheHints()
 	{
 		var game = new Game(Game.SaveWith());
-		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "press ButtonHint");
+		game.Do("press ContinueButton", "press Stage1", "press Corner", "wait 3", "press ButtonHint", "press ButtonHint");
 		Assert.Equal("Watch a video to reveal the hints?", game.Text("Title"));
+		var onConfirm = typeof(ConfirmDialog).GetField("OnConfirm", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.Single(((System.Delegate)onConfirm.GetValue(ConfirmDialog.instance)).GetInvocationList());
 		game.Do("press YesButton", "wait 1");
 		Assert.True(HintManager.instance.HintShown);
 		Assert.True(game.Shows("Hint_MirrorA_1(Clone)"));
