@@ -1,8 +1,9 @@
 /*
  * A counter button for the spawn controls that shows a number in its child Text and pulses in
  * scale while selected. Awake caches the label and two colour blocks, and Interactive applies the
- * brighter one, or the plain one when the button is turned off. Setting Amount refreshes the label after calling the increase or decrease hook.
- * Select starts the pulse coroutine, and Deselect clears the flag that keeps it looping.
+ * brighter one, or the plain one when the button is turned off. Setting Amount refreshes the label
+ * after calling the increase or decrease hook. Select starts the pulse coroutine, and Deselect
+ * clears the flag that keeps it looping.
  */
 using UnityEngine;
 using UnityEngine.UI;
