@@ -13,7 +13,7 @@ public class AndroidSettings : MonoBehaviour
 	void Start ()
 	{
 		Application.targetFrameRate = 60;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     }
 	

@@ -49,7 +49,7 @@ public class MainCameraPan : MonoBehaviour
 	        {
                 if (Input.GetTouch(1).phase == TouchPhase.Moved)
                 {
-                    deltaTouch = (Vector3)lastPositionTouch - (Vector3)Input.GetTouch(1).position;
+                    deltaTouch = lastPositionTouch - Input.GetTouch(1).position;
                     // Translate works in the camera's local space, and screen y maps to local z.
                     transform.Translate(deltaTouch.x * mouseSensitivity, 0, deltaTouch.y * mouseSensitivity);
                     // Holds the pixel length of this frame's step, which later sets the coast
