@@ -67,9 +67,7 @@ public class EntitySpawner : MonoBehaviour
     
     protected void BeforeSpawn()
     {
-        var targetSpawnPosition = transform.position;
-
-        spawningEntity.transform.position = targetSpawnPosition; 
+        spawningEntity.transform.position = transform.position;
 
         // Detaching lets the spawner's later moves or recycling leave the placed entity where it
         // is.

@@ -8,7 +8,6 @@ public class Floor : MonoBehaviour {
     public Vector3 PositionInGrid(Vector3 position)
     {
         // For example, x equal to 3.2 gives 1.6, which rounds to 2, so x becomes 4.
-        var gridpos = new Vector3(Mathf.Round(position.x / 2) * 2, position.y, Mathf.Round(position.z / 2) * 2);
-        return gridpos;
+        return new Vector3(Mathf.Round(position.x / 2) * 2, position.y, Mathf.Round(position.z / 2) * 2);
 		}
 }

@@ -33,8 +33,6 @@ public class MainCameraView : MonoBehaviour
 
 	private void SetCameraPosition()
     {
-        var cameraView = GameController.Instance.SaveData.settings.cameraView;
-
         if (GameController.Instance.SaveData.settings.cameraView == GameController.CameraView.View2D)
         {
             StartCoroutine(Transition2D(false));

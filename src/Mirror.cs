@@ -31,10 +31,7 @@ public class Mirror : EntityBase {
 
     public override void LaserHit(ArcReactorHitInfo hit)
     {
-        Vector3 pos = hit.raycastHit.point;
-
-
-        ParticleSystem fx = FXSparksMirrorHitPrefab.Spawn(pos);
+        ParticleSystem fx = FXSparksMirrorHitPrefab.Spawn(hit.raycastHit.point);
         // Sparks face opposite the hit collider: its Y angle plus 180 degrees, so 30 gives 210.
         fx.transform.localEulerAngles = hit.raycastHit.collider.transform.eulerAngles;
         fx.transform.rotation = Quaternion.AngleAxis(fx.transform.localEulerAngles.y + 180, Vector3.up);

@@ -114,8 +114,7 @@ public class Sounds : MonoBehaviour
 	{
 		// Pitch is set on every call, so a call without pitch resets an earlier random pitch to 1.
 		if (pitch) {
-			float randomPitch = Random.Range(0.95f, 1.05f);
-			SFXAudio.pitch = randomPitch;
+			SFXAudio.pitch = Random.Range(0.95f, 1.05f);
 		}else{
 			SFXAudio.pitch = 1.0f;
 		}

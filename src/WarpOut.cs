@@ -75,8 +75,7 @@ public class WarpOut : EntityBase {
 
 	public LaserBeamSpawn CreateLaser(Vector3 hitRotation, float elapsedTime){
 
-        LaserBeamSpawn laser = null;
-         laser = ObjectPool.Spawn<LaserBeamSpawn>(laserBeamSpawn);
+        LaserBeamSpawn laser = ObjectPool.Spawn<LaserBeamSpawn>(laserBeamSpawn);
 
 		// The spawn point is found by name on every call.
 		laser.transform.position = GameObject.Find ("SpawnLocator").transform.position;
@@ -104,9 +103,7 @@ public class WarpOut : EntityBase {
 
 		// Picks the nearest entry by absolute difference; on a tie the earlier, smaller entry
 		// wins, so 11.25 gives 0.
-		float target = allRotations.OrderBy (v => Math.Abs (v - input)).First ();
-
-		return target;
+		return allRotations.OrderBy (v => Math.Abs (v - input)).First ();
 	}
 
 	public void Reset()
