@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class LevelDifficulty : MonoBehaviour {
-	public LevelDifficulty() {
-	}
-
 	public void SetAmount(int value) {
         Reset();
 

@@ -4,9 +4,6 @@ public class LoadingScreen : BaseClass {
 
     public GameObject panel;
 
-	public LoadingScreen () {
-	}
-
     public void Show() {
         panel.SetActive(true);
     }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class Loadingbar : MonoBehaviour {
-	public Loadingbar() {
-	}
         // Use this for initialization
         void Start () {
 	}
