@@ -1,11 +1,12 @@
 /*
- * One test a job, each started as the example starts the game and driven by its commands.
+ * One test for each thing the game does, each started as the example starts the game and driven
+ * by its commands.
  */
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
 	[Fact]
 	public void StartCreatesTheSaveAndShowsNewThenContinue()
